@@ -363,6 +363,7 @@ public class Bike_AI : MonoBehaviour {
 			bike_control.activeControl = false;
 			Debug.Log("4");
 			lose = true;
+			GameManager.lose = true;
 			bike_control.control = true;
 			MonoBehaviour ant = GetComponent<Computer_Car_Script>();
 			ant.enabled = false;

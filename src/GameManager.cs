@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
-using UnityStandardAssets.Vehicles.Car;
 public class GameManager : MonoBehaviour
 {
     public Texture txt1;
