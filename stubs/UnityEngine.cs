@@ -27,15 +27,16 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Behaviours() { return Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray(); }
 
-		static void Send(string message, bool enabledOnly) {
+		static void Send(string message) {
 			foreach (MonoBehaviour b in Behaviours())
-				if (b && b.gameObject.activeInHierarchy && (b.enabled || !enabledOnly))
+				if (b && b.started && b.enabled && b.gameObject.activeInHierarchy)
 					b.Message(message);
 		}
 
 		/// <summary>
 		/// One frame: Awake to behaviours new to an active object, Start to enabled ones not yet
-		/// started, FixedUpdate and the Rigidbodies' motion (not while time is frozen), Update,
+		/// started, then to started ones FixedUpdate and the Rigidbodies' motion (not while time is
+		/// frozen) and Update,
 		/// the Invokes that are due, then the scene load asked for during the frame.
 		/// </summary>
 		public static void Step() {
@@ -44,12 +45,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				if (b && b.enabled && !b.started) { b.started = true; b.Message("Start"); }
 			if (Time.timeScale > 0f) {
-				Send("FixedUpdate", true);
+				Send("FixedUpdate");
 				foreach (GameObject g in Active())
 					foreach (Rigidbody r in g.components.OfType<Rigidbody>())
 						g.transform.position += r.velocity * Time.deltaTime;
 			}
-			Send("Update", true);
+			Send("Update");
 			Time.time += Time.deltaTime;
 			foreach (var due in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToArray()) {
 				invokes.Remove(due);
