@@ -43,7 +43,6 @@ static class Program
 
 		game.Nav(5);
 		Scenes.Until(() => Engine.scene == "MainMenu");
-		Engine.Step();
 		gui = Scenes.Find<GuiManger>();
 		int open = Enumerable.Range(0, 16).Count(i => gui.levels.transform.GetChild(i).GetComponent<UnityEngine.UI.Button>().interactable);
 		Console.WriteLine("Scene " + Engine.scene + ": panel " + Scenes.Shown(gui.NavPanels) + ", levels open " + open + ", total " + gui.TotalScore.text);

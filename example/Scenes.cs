@@ -17,7 +17,6 @@ public static class Scenes
 		Engine.build = Build;
 		SceneManager.LoadScene(name);
 		Engine.Step();
-		Engine.Step();
 	}
 
 	/// <summary>Steps frames until done, or fails after a simulated minute and a half.</summary>

@@ -34,12 +34,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: Awake to behaviours new to an active object, Start to enabled ones not yet
-		/// started, then to started ones FixedUpdate and the Rigidbodies' motion (not while time is
-		/// frozen) and Update,
-		/// the Invokes that are due, then the scene load asked for during the frame.
+		/// One frame: first the scene load asked for since the last one (the old scene's objects and
+		/// Invokes are cleared, then build makes the new one), Awake to behaviours new to an active
+		/// object, Start to enabled ones not yet started, then to started ones FixedUpdate and the
+		/// Rigidbodies' motion (not while time is frozen) and Update, then the Invokes that are due.
 		/// </summary>
 		public static void Step() {
+			if (pending != null) {
+				foreach (GameObject g in objects.ToArray()) Object.Destroy(g);
+				invokes.Clear();
+				scene = pending;
+				pending = null;
+				build(scene);
+			}
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.awoken) { b.awoken = true; b.Message("Awake"); }
 			foreach (MonoBehaviour b in Behaviours())
@@ -55,13 +62,6 @@ namespace UnityEngine
 			foreach (var due in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToArray()) {
 				invokes.Remove(due);
 				if (due.behaviour) due.behaviour.Message(due.method);
-			}
-			if (pending != null) {
-				foreach (GameObject g in objects.ToArray()) Object.Destroy(g);
-				invokes.Clear();
-				scene = pending;
-				pending = null;
-				build(scene);
 			}
 		}
 	}
