@@ -136,6 +136,8 @@ public static class Scenes
 		game.txt5 = new Texture();
 		game.Tracks = Objects("Track", 5);
 		foreach (GameObject track in game.Tracks) Objects("Stage", 4, false, track.transform);
+		// The drag track brings its own bike.
+		Bike("DragBike", "Player").transform.parent = game.Tracks[4].transform;
 		// The ten track sets: two player bikes (bikes 0-4, bike 5), and five riders for each.
 		for (int t = 1; t <= 10; t++) {
 			GameObject[] bikes = new GameObject[2];
