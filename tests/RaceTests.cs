@@ -156,36 +156,35 @@ public class RaceTests : Fresh
 		Assert.False(game.Panel[1].activeSelf);
 	}
 
+	static GameManager Win() {
+		GameManager game = Race();
+		GameManager.Lwin = true;
+		Scenes.Until(() => game.Panel[0].activeSelf);
+		return game;
+	}
+
 	[Fact]
 	public void R4_AWinAddsTheModesScoreAndKeepsTheBestLevel() {
 		PlayerPrefs.SetInt("levels", 5);
 		GuiManger.LevelNum = 3;
-		GameManager game = Race();
-		GameManager.Lwin = true;
-		Scenes.Until(() => game.Panel[0].activeSelf);
+		GameManager game = Win();
 		Assert.Equal((5, 2000), (PlayerPrefs.GetInt("levels"), PlayerPrefs.GetInt("total")));
 
 		GuiManger.LevelNum = 0;
 		GuiManger.QuickMode = 2;
-		game = Race();
-		GameManager.Lwin = true;
-		Scenes.Until(() => game.Panel[0].activeSelf);
+		game = Win();
 		Assert.True(game.Score[1].activeSelf && !game.Score[0].activeSelf);
 		Assert.Equal((2700, 1), (PlayerPrefs.GetInt("total"), PlayerPrefs.GetInt("strcar")));
 
 		GuiManger.QuickMode = 0;
 		GuiManger.DragMode = 1;
-		game = Race();
-		GameManager.Lwin = true;
-		Scenes.Until(() => game.Panel[0].activeSelf);
+		game = Win();
 		Assert.True(game.Score[2].activeSelf);
 		Assert.Equal((3200, 1), (PlayerPrefs.GetInt("total"), PlayerPrefs.GetInt("strdrag")));
 
 		GuiManger.DragMode = 0;
 		GuiManger.LevelNum = 16;
-		game = Race();
-		GameManager.Lwin = true;
-		Scenes.Until(() => game.Panel[0].activeSelf);
+		game = Win();
 		Assert.Equal((5, 11700), (PlayerPrefs.GetInt("levels"), PlayerPrefs.GetInt("total")));
 	}
 

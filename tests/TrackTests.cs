@@ -121,10 +121,10 @@ public class TrackTests : Fresh
 		players.Character = Scenes.Objects("Character", 4);
 		players.CharacterPolice = Scenes.Objects("Police", 4);
 		Engine.Step();
-		Assert.Single(players.Opponents.Where(o => o.activeSelf));
+		Assert.Single(players.Opponents, o => o.activeSelf);
 		Assert.True(players.Player[0].activeSelf);
-		Assert.Single(players.Character.Where(o => o.activeSelf));
-		Assert.Single(players.CharacterPolice.Where(o => o.activeSelf));
+		Assert.Single(players.Character, o => o.activeSelf);
+		Assert.Single(players.CharacterPolice, o => o.activeSelf);
 		Assert.Contains(GameObject.FindWithTag("bikebody").GetComponent<Renderer>().materials[0].mainTexture, players.txt1);
 		Assert.False(GameObject.FindGameObjectWithTag("Camera").GetComponent<Camera>().enabled);
 	}
