@@ -51,6 +51,7 @@ public class BikeControl : MonoBehaviour {
 		float velocity = transform.InverseTransformDirection(rigid.velocity).z < 0f ? -speed : speed;
 
 		if(brake){
+			// The brake takes the bike towards standstill, whichever way it rolls.
 			velocity = velocity > 0f ? Mathf.Clamp(velocity - brakePower * Time.deltaTime, 0f, maxSpeed) : Mathf.Clamp(velocity + brakePower * Time.deltaTime, -maxReverseSpeed, 0f);
 		}else{
 			velocity = Mathf.Clamp(velocity + accel * torque * Time.deltaTime, -maxReverseSpeed, maxSpeed);
