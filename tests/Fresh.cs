@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -49,6 +50,8 @@ public abstract class Fresh
 		Engine.Step();
 		return Scenes.Find<GameManager>();
 	}
+
+	protected static int[] ActiveIndexes(GameObject[] all) { return Enumerable.Range(0, all.Length).Where(i => all[i].activeSelf).ToArray(); }
 
 	protected static Collider Zone(string tag) { return GameObject.FindGameObjectWithTag(tag).GetComponent<Collider>(); }
 

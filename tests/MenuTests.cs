@@ -60,7 +60,7 @@ public class MenuTests : Fresh
 			("inapp", false, 6), ("bck", true, 1), ("play", false, 2), ("career", false, 3), ("bck1", true, 2) };
 		foreach (var step in steps) {
 			if (step.back) gui.BackBtns(step.button); else gui.NavButtons(step.button);
-			Assert.Equal(new[] { step.panel }, Enumerable.Range(0, 9).Where(i => gui.NavPanels[i].activeSelf));
+			Assert.Equal(new[] { step.panel }, ActiveIndexes(gui.NavPanels));
 		}
 		gui.QuickRace(2);
 		gui.BackBtns("bck2");
@@ -80,8 +80,8 @@ public class MenuTests : Fresh
 		for (int i = 0; i < 5; i++) gui.NavButtons("plus");
 		for (int i = 0; i < 4; i++) gui.NavButtons("charplus");
 		Engine.Step();
-		Assert.Equal(new[] { 5 }, Enumerable.Range(0, 6).Where(i => gui.Bikes[i].activeSelf));
-		Assert.Equal(new[] { 4 }, Enumerable.Range(0, 5).Where(i => gui.Char[i].activeSelf));
+		Assert.Equal(new[] { 5 }, ActiveIndexes(gui.Bikes));
+		Assert.Equal(new[] { 4 }, ActiveIndexes(gui.Char));
 		Assert.False(gui.BikeNavRight.activeSelf);
 		Assert.False(gui.CharNavRight.activeSelf);
 		gui.NavButtons("negative");

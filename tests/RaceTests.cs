@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>The race scene "Levels": GameManager (jobs R1-R6).</summary>
 public class RaceTests : Fresh
 {
-	static int[] ActiveIndexes(GameObject[] all) { return Enumerable.Range(0, all.Length).Where(i => all[i].activeSelf).ToArray(); }
-
 	static int[] ActiveStages(GameObject track) { return Enumerable.Range(0, 4).Where(i => track.transform.GetChild(i).gameObject.activeSelf).ToArray(); }
 
 	[Fact]
