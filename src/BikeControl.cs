@@ -5,6 +5,7 @@ using UnityEngine;
 /// through its Rigidbody. speed is in km/h and has no sign: the Rigidbody's velocity tells whether
 /// the bike rolls forwards or backwards, so reversing is motion backwards with a positive speed.
 /// Bike_AI writes speed itself (brake zone, BrakeOn), and the next step goes on from that value.
+/// A held brake adds no throttle, so the bike keeps the speed that Bike_AI has just written.
 /// </summary>
 public class BikeControl : MonoBehaviour {
 
@@ -32,9 +33,8 @@ public class BikeControl : MonoBehaviour {
 		public Transform AxleFront;
 	}
 
-	// km/h gained per second at full throttle, lost per second on the brake, and the top speeds.
+	// km/h gained per second at full throttle, and the top speeds.
 	private float torque = 20f;
-	private float brakePower = 60f;
 	private float maxSpeed = 100f;
 	private float maxReverseSpeed = 40f;
 	// Degrees of yaw per second for each km/h at full steer.
@@ -50,10 +50,8 @@ public class BikeControl : MonoBehaviour {
 
 		float velocity = transform.InverseTransformDirection(rigid.velocity).z < 0f ? -speed : speed;
 
-		if(brake){
-			// The brake takes the bike towards standstill, whichever way it rolls.
-			velocity = velocity > 0f ? Mathf.Clamp(velocity - brakePower * Time.deltaTime, 0f, maxSpeed) : Mathf.Clamp(velocity + brakePower * Time.deltaTime, -maxReverseSpeed, 0f);
-		}else{
+		// The brake keeps the speed the bike has, whichever way it rolls.
+		if(!brake){
 			velocity = Mathf.Clamp(velocity + accel * torque * Time.deltaTime, -maxReverseSpeed, maxSpeed);
 		}
 

@@ -59,22 +59,22 @@ public class TrackTests : Fresh
 	}
 
 	[Fact]
-	public void A4_InTheBrakeZoneTheOpponentBrakesAndLeavingItDrivesOn() {
+	public void A4_InTheBrakeZoneTheOpponentRollsAtTheSpeedLimitAndLeavingItDrivesOn() {
 		Start();
 		Steps(200);
 		GameObject zone = GameObject.FindGameObjectWithTag("Brake");
 		zone.SendMessage("OnTriggerEnter", ai.GetComponent<Collider>());
 		ai.gameObject.SendMessage("OnTriggerEnter", zone.GetComponent<Collider>());
 		Assert.Equal(30f, Brake.targetSpeed);
-		Assert.Equal(30f, bike.speed);
-		Steps(10);
+		Vector3 entered = bike.transform.position;
+		Steps(50);
 		Assert.True(bike.brake);
-		Assert.True(bike.speed < 30f);
-		float slowest = bike.speed;
+		Assert.Equal(30f, bike.speed);
+		Assert.True((bike.transform.position - entered).magnitude > 5f);
 		ai.gameObject.SendMessage("OnTriggerExit", zone.GetComponent<Collider>());
 		Steps(10);
 		Assert.False(bike.brake);
-		Assert.True(bike.speed > slowest);
+		Assert.True(bike.speed > 30f);
 	}
 
 	[Fact]
