@@ -163,14 +163,12 @@ public class GuiManger : MonoBehaviour
         mainscore.text = PlayerPrefs.GetInt ("total").ToString();
         charscore.text = PlayerPrefs.GetInt ("total").ToString();
 
-        // Above 15 this loop is skipped, and the level buttons, drag race button and quick race
-        // button keep whatever state they have in the scene.
-        if (PlayerPrefs.GetInt ("levels", 0) <= 15)
+        // Above 15 the loop stops at the last of the 16 level buttons, so all of them open.
         {
 
             // The loop runs to the stored level inclusive, so "levels" = 0 opens the first button
             // and "levels" = 3 opens children 0 to 3, four buttons in all.
-            for(int i = 0; i <= PlayerPrefs.GetInt ("levels"); i++)
+            for(int i = 0; i <= PlayerPrefs.GetInt ("levels") && i <= 15; i++)
             {
 
                 levels.transform.GetChild(i).GetComponent<Button>().interactable =true;

@@ -48,7 +48,8 @@ public class MenuTests : Fresh
 
 		PlayerPrefs.SetInt("levels", 16);
 		gui = Menu();
-		Assert.False(Open(gui, 0));
+		Assert.True(Enumerable.Range(0, 16).All(i => Open(gui, i)));
+		Assert.True(gui.DragRaceBtn[0].GetComponent<Button>().interactable);
 		Assert.False(gui.unlockalllevelsbtn.activeSelf);
 	}
 
