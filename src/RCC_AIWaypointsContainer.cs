@@ -13,6 +13,8 @@ public class RCC_AIWaypointsContainer : MonoBehaviour {
 		
 		for (int i = 0; i < waypoints.Count; i++) {
 			
+			if(waypoints[i] == null)
+				continue;
 			Gizmos.color = new Color(0f, 1f, 1f, .3f);
 			Gizmos.DrawSphere(waypoints[i].transform.position, 2);
 			Gizmos.DrawWireSphere(waypoints[i].transform.position, 1);
@@ -21,7 +23,7 @@ public class RCC_AIWaypointsContainer : MonoBehaviour {
 				Gizmos.color = Color.green;
 				if(i < waypoints.Count - 1)
 					Gizmos.DrawLine(waypoints[i].position, waypoints[i+1].position);
-				if(i < waypoints.Count - 2)
+				if(i < waypoints.Count - 2 && waypoints[0] != null && waypoints[waypoints.Count - 1] != null)
 					Gizmos.DrawLine(waypoints[waypoints.Count - 1].position, waypoints[0].position);
 			}
 
