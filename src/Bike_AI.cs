@@ -120,16 +120,16 @@ public class Bike_AI : MonoBehaviour {
 		
 		if(bike_control.speed > 0){
 			if(!ignoreWaypointNow){
-				bike_control.steer = Mathf.Clamp(navigatorSteer + rayInput, -1f, 1f);
+				steerInput = Mathf.Clamp(navigatorSteer + rayInput, -1f, 1f);
 				Debug.Log ("SteerIf");
 			}else{
-				bike_control.steer = Mathf.Clamp(rayInput, -1f, 1f);
+				steerInput = Mathf.Clamp(rayInput, -1f, 1f);
 				Debug.Log ("Steerelse");
 			}
 		}else{
 			// When standing or rolling backwards, steering is mirrored so reversing turns toward
 			// the target.
-			bike_control.steer = Mathf.Clamp(-navigatorSteer - rayInput, -1f, 1f);
+			steerInput = Mathf.Clamp(-navigatorSteer - rayInput, -1f, 1f);
 		}
 
 		
@@ -174,8 +174,9 @@ public class Bike_AI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The stuck timer only grows while slow and barely moving forward. After 2 s of racing it
-	/// forces reverse. The timer clears only once that reverse reaches speed 30.
+	/// The stuck timer grows while slow and barely moving forward, and clears while the bike moves
+	/// forward faster. After 2 s of racing it forces reverse, and that reverse reaching speed 30
+	/// clears it too.
 	/// </summary>
 	void Resetting(){
 		
@@ -185,6 +186,10 @@ public class Bike_AI : MonoBehaviour {
 			{
 				resetTime += Time.deltaTime;
 			}
+		}
+		else if (transform.InverseTransformDirection(rigid.velocity).z >= 1f)
+		{
+			resetTime = 0f;
 		}
 		
 		if(resetTime >= 2f && race){
@@ -307,9 +312,6 @@ public class Bike_AI : MonoBehaviour {
 	
 	void ApplyTorques(){
 		
-		if (race) {
-			bike_control.accel = 1f;
-        }
         if (smoothedSteer)
 			bike_control.steer = Mathf.Lerp(bike_control.steer, steerInput, Time.deltaTime * 20f);
 		else
@@ -326,6 +328,7 @@ public class Bike_AI : MonoBehaviour {
 			inBrakeZone = true;
 			bike_control.brake = true;
 			bike_control.speed = Brake.targetSpeed;
+			maximumSpeedInBrakeZone = Brake.targetSpeed;
             bike_control.accel = Mathf.Clamp(bike_control.accel, 0.1f, 0.2f);
 
 

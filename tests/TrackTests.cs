@@ -20,12 +20,15 @@ public class TrackTests : Fresh
 	[Fact]
 	public void A1_TheOpponentRidesItsWaypointLoopAndCountsALap() {
 		Start();
+		float least = 1f;
 		Scenes.Until(() => ai.currentWaypoint == 1);
 		Vector3 first = bike.transform.position;
 		Assert.True(first.z > 100f && first.x < 40f);
-		Scenes.Until(() => ai.lap == 1);
+		Scenes.Until(() => { least = System.Math.Min(least, bike.accel); return ai.lap == 1; });
 		Assert.Equal((0, 4), (ai.currentWaypoint, ai.totalWaypointPassed));
 		Assert.True(bike.speed > 50f);
+		// Turning eases the throttle.
+		Assert.InRange(least, 0.5f, 0.99f);
 	}
 
 	[Fact]
@@ -46,6 +49,12 @@ public class TrackTests : Fresh
 	[Fact]
 	public void A3_StuckForTwoSecondsItReversesToSpeed30ThenDrivesOn() {
 		Start();
+		// Brief slow moments with driving between them don't add up.
+		for (int moment = 0; moment < 4; moment++) {
+			for (int frame = 0; frame < 30; frame++) { bike.speed = 0f; Engine.Step(); }
+			Steps(50);
+		}
+		Assert.True(Forward > 0f);
 		// A wall in front: the bike gets nowhere.
 		int frames = 0;
 		Scenes.Until(() => { bike.speed = 0f; frames++; return bike.accel == -1f; });
@@ -54,7 +63,7 @@ public class TrackTests : Fresh
 		Assert.True(bike.speed >= 30f && Forward < 0f);
 		Scenes.Until(() => Forward > 0f);
 		Steps(50);
-		Assert.Equal(1f, bike.accel);
+		Assert.InRange(bike.accel, 0.5f, 1f);
 		Assert.True(Forward > 0f);
 	}
 
