@@ -164,39 +164,35 @@ public class GuiManger : MonoBehaviour
         charscore.text = PlayerPrefs.GetInt ("total").ToString();
 
         // Above 15 the loop stops at the last of the 16 level buttons, so all of them open.
+        // The loop runs to the stored level inclusive, so "levels" = 0 opens the first button
+        // and "levels" = 3 opens children 0 to 3, four buttons in all.
+        for(int i = 0; i <= PlayerPrefs.GetInt ("levels") && i <= 15; i++)
         {
 
-            // The loop runs to the stored level inclusive, so "levels" = 0 opens the first button
-            // and "levels" = 3 opens children 0 to 3, four buttons in all.
-            for(int i = 0; i <= PlayerPrefs.GetInt ("levels") && i <= 15; i++)
+            levels.transform.GetChild(i).GetComponent<Button>().interactable =true;
+            levels.transform.GetChild(i).transform.GetChild(2).gameObject.SetActive(false);
+            // Drag race opens only once the loop reaches index 8, so "levels" must be at least
+            // 8. This matches the achievement checked at 8 above.
+            if(i == 8)
             {
-
-                levels.transform.GetChild(i).GetComponent<Button>().interactable =true;
-                levels.transform.GetChild(i).transform.GetChild(2).gameObject.SetActive(false);
-                // Drag race opens only once the loop reaches index 8, so "levels" must be at least
-                // 8. This matches the achievement checked at 8 above.
-                if(i == 8)
-                {
-                    DragRaceBtn[0].GetComponent<Button>().interactable = true;
-                    DragRaceBtn[1].SetActive(false);
-                }
-
-
-                // Quick race opens when "levels" is at least 6, the same threshold as the
-                // achievement checked at 6 above.
-                if(i == 6)
-                {
-                    QuickRaceBtn[0].GetComponent<Button>().interactable = true;
-                    QuickRaceBtn[1].SetActive(false);
-                }
-
+                DragRaceBtn[0].GetComponent<Button>().interactable = true;
+                DragRaceBtn[1].SetActive(false);
             }
 
-            if (PlayerPrefs.GetInt ("removeads") >= 3) {
-                AdsManager.Instance.hideBannerbottomcentre ();
-                AdsManager.Instance.hideBannertopcentre ();
+
+            // Quick race opens when "levels" is at least 6, the same threshold as the
+            // achievement checked at 6 above.
+            if(i == 6)
+            {
+                QuickRaceBtn[0].GetComponent<Button>().interactable = true;
+                QuickRaceBtn[1].SetActive(false);
             }
 
+        }
+
+        if (PlayerPrefs.GetInt ("removeads") >= 3) {
+            AdsManager.Instance.hideBannerbottomcentre ();
+            AdsManager.Instance.hideBannertopcentre ();
         }
 
 
