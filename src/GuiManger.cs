@@ -364,12 +364,12 @@ public class GuiManger : MonoBehaviour
         }
     }
 
-    public void BackBtns(string btnn)
+    public void BackBtns(string btn)
     {
 
         // "bck" returns to the main panel from either mode select (2) or the in-app panel (6).
         // Banners are hidden only when ads have not been removed.
-        if (btnn == "bck") {
+        if (btn == "bck") {
             GetComponent<AudioSource> ().PlayOneShot (Btn);
             NavPanels [2].SetActive (false);
             NavPanels [6].SetActive (false);
@@ -379,20 +379,20 @@ public class GuiManger : MonoBehaviour
                 AdsManager.Instance.hideBannerbottomcentre ();
             }
         }
-        else if(btnn == "bck1")
+        else if(btn == "bck1")
         {
             GetComponent<AudioSource>().PlayOneShot(Btn);
             NavPanels[3].SetActive(false);
             NavPanels[2].SetActive(true);
         }
-        else if(btnn == "bck2")
+        else if(btn == "bck2")
         {
 
             GetComponent<AudioSource>().PlayOneShot(Btn);
             NavPanels[4].SetActive(false);
             NavPanels[2].SetActive(true);
         }
-        else if(btnn == "bck3")
+        else if(btn == "bck3")
         {
 
             GetComponent<AudioSource>().PlayOneShot(Btn);
@@ -654,10 +654,10 @@ public class GuiManger : MonoBehaviour
     /// </summary>
     public void BikeUnlock(int bikenum)
     {
-        int a = PlayerPrefs.GetInt ("total");
+        int total = PlayerPrefs.GetInt ("total");
         if (bikenum == 1)
         {
-            if (a >= 7000)
+            if (total >= 7000)
             {
                 BikeUnlockButton[1].SetActive(false);
                 BikeSelectButton[1].SetActive(true);
@@ -668,8 +668,8 @@ public class GuiManger : MonoBehaviour
                 Debug.Log("bike1  "+PlayerPrefs.GetInt("Bike1"));
                 // The balance is checked and spent in the same call, so it cannot go negative
                 // here.
-                a-=7000;
-                PlayerPrefs.SetInt("total", a);
+                total-=7000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -680,13 +680,13 @@ public class GuiManger : MonoBehaviour
 
         else if (bikenum == 2)
         {
-            if (a >= 15000)
+            if (total >= 15000)
             {
                 BikeUnlockButton[2].SetActive(false);
                 BikeSelectButton[2].SetActive(true);
                 PlayerPrefs.SetInt("Bike2", 2);
-                a-=15000;
-                PlayerPrefs.SetInt("total", a);
+                total-=15000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -697,13 +697,13 @@ public class GuiManger : MonoBehaviour
 
         else if (bikenum == 3)
         {
-            if (a >= 20000)
+            if (total >= 20000)
             {
                 BikeUnlockButton[3].SetActive(false);
                 BikeSelectButton[3].SetActive(true);
                 PlayerPrefs.SetInt("Bike3", 2);
-                a-=20000;
-                PlayerPrefs.SetInt("total", a);
+                total-=20000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -714,13 +714,13 @@ public class GuiManger : MonoBehaviour
 
         else if (bikenum == 4)
         {
-            if (a >= 30000)
+            if (total >= 30000)
             {
                 BikeUnlockButton[4].SetActive(false);
                 BikeSelectButton[4].SetActive(true);
                 PlayerPrefs.SetInt("Bike4", 2);
-                a-=30000;
-                PlayerPrefs.SetInt("total", a);
+                total-=30000;
+                PlayerPrefs.SetInt("total", total);
 
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -732,13 +732,13 @@ public class GuiManger : MonoBehaviour
 
         else if (bikenum == 5)
         {
-            if (a >= 35000)
+            if (total >= 35000)
             {
                 BikeUnlockButton[5].SetActive(false);
                 BikeSelectButton[5].SetActive(true);
                 PlayerPrefs.SetInt("Bike5", 2);
-                a-=35000;
-                PlayerPrefs.SetInt("total", a);
+                total-=35000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -755,17 +755,17 @@ public class GuiManger : MonoBehaviour
     /// </summary>
     public void CharUnlock(int Charnum)
     {
-        int a = PlayerPrefs.GetInt ("total");
+        int total = PlayerPrefs.GetInt ("total");
 
         if (Charnum == 1)
         {
-            if (a >= 7000)
+            if (total >= 7000)
             {
                 CharUnlockButton[1].SetActive(false);
                 CharSelectButton[1].SetActive(true);
                 PlayerPrefs.SetInt("Char1", 2);
-                a-=7000;
-                PlayerPrefs.SetInt("total", a);
+                total-=7000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -776,13 +776,13 @@ public class GuiManger : MonoBehaviour
 
         else if (Charnum == 2)
         {
-            if (a >= 15000)
+            if (total >= 15000)
             {
                 CharUnlockButton[2].SetActive(false);
                 CharSelectButton[2].SetActive(true);
                 PlayerPrefs.SetInt("Char2", 2);
-                a-=15000;
-                PlayerPrefs.SetInt("total", a);
+                total-=15000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -793,13 +793,13 @@ public class GuiManger : MonoBehaviour
 
         else if (Charnum == 3)
         {
-            if (a >= 20000)
+            if (total >= 20000)
             {
                 CharUnlockButton[3].SetActive(false);
                 CharSelectButton[3].SetActive(true);
                 PlayerPrefs.SetInt("Char3", 2);
-                a-=20000;
-                PlayerPrefs.SetInt("total", a);
+                total-=20000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
@@ -810,13 +810,13 @@ public class GuiManger : MonoBehaviour
 
         else if (Charnum == 4)
         {
-            if (a >= 30000)
+            if (total >= 30000)
             {
                 CharUnlockButton[4].SetActive(false);
                 CharSelectButton[4].SetActive(true);
                 PlayerPrefs.SetInt("Char4", 2);
-                a-=30000;
-                PlayerPrefs.SetInt("total", a);
+                total-=30000;
+                PlayerPrefs.SetInt("total", total);
 
                 TotalScore.text = PlayerPrefs.GetInt ("total").ToString();
                 inappScore.text = PlayerPrefs.GetInt ("total").ToString();
