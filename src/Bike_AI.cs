@@ -235,14 +235,14 @@ public class Bike_AI : MonoBehaviour {
 		float inputLeftEngage = 0f;
 
 
-		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(15f, transform.up) * forwardDirection * (float)wideRayLength, Color.white);
-		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-15f, transform.up) * forwardDirection * (float)wideRayLength, Color.white);
-		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(10f, transform.up) * forwardDirection * (float)tightRayLength, Color.white);
-		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-10f, transform.up) * forwardDirection * (float)tightRayLength, Color.white);
+		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(15f, transform.up) * forwardDirection * wideRayLength, Color.white);
+		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-15f, transform.up) * forwardDirection * wideRayLength, Color.white);
+		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(10f, transform.up) * forwardDirection * tightRayLength, Color.white);
+		Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-10f, transform.up) * forwardDirection * tightRayLength, Color.white);
 
 		// Trigger colliders and anything in this bike's own hierarchy are ignored.
 		if (Physics.Raycast(forwardPos, Quaternion.AngleAxis(15f, transform.up) * forwardDirection, out hit, wideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform){
-			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(15f, transform.up) * forwardDirection * (float)wideRayLength, Color.red);
+			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(15f, transform.up) * forwardDirection * wideRayLength, Color.red);
 			// For example, a hit at 5 m of a 20 m ray gives Lerp(−0.5, 0, 0.25) = −0.375.
 			inputLeft = Mathf.Lerp(-.5f, 0f, hit.distance / wideRayLength);
 			hitLeft = true;
@@ -253,7 +253,7 @@ public class Bike_AI : MonoBehaviour {
 		}
 		
 		if (Physics.Raycast(forwardPos, Quaternion.AngleAxis(-15f, transform.up) * forwardDirection, out hit, wideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform){
-			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-15f, transform.up) * forwardDirection * (float)wideRayLength, Color.red);
+			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-15f, transform.up) * forwardDirection * wideRayLength, Color.red);
 			inputRight = Mathf.Lerp(.5f, 0f, hit.distance / wideRayLength);
 			hitRight = true;
 			if(hit.collider.isTrigger && hit.collider.tag=="Brake"){
@@ -268,7 +268,7 @@ public class Bike_AI : MonoBehaviour {
 	
 
 		if (Physics.Raycast(forwardPos, Quaternion.AngleAxis(5f, transform.up) * forwardDirection, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform){
-			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(5f, transform.up) * forwardDirection * (float)tightRayLength, Color.red);
+			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(5f, transform.up) * forwardDirection * tightRayLength, Color.red);
 			// Tight rays weigh double. The same 5 m hit gives −0.75.
 			inputLeftSmall = Mathf.Lerp(-1f, 0f, hit.distance / tightRayLength);
 			hitLeftSmall = true;
@@ -278,7 +278,7 @@ public class Bike_AI : MonoBehaviour {
 		}
 		
 		if (Physics.Raycast(forwardPos, Quaternion.AngleAxis(-5f, transform.up) * forwardDirection, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform){
-			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-5f, transform.up) * forwardDirection * (float)tightRayLength, Color.red);
+			Debug.DrawRay(forwardPos, Quaternion.AngleAxis(-5f, transform.up) * forwardDirection * tightRayLength, Color.red);
 			inputRightSmall = Mathf.Lerp(1f, 0f, hit.distance / tightRayLength);
 			hitRightSmall = true;
 		} else {
@@ -368,8 +368,7 @@ public class Bike_AI : MonoBehaviour {
 			lose = true;
 			GameManager.lose = true;
 			bike_control.control = true;
-			MonoBehaviour ant = GetComponent<Computer_Car_Script>();
-			ant.enabled = false;
+			GetComponent<Computer_Car_Script>().enabled = false;
 
 		}
 		if(col.gameObject.layer == 8 && col.gameObject.tag == "Close") {
