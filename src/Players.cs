@@ -14,11 +14,11 @@ void Start ()
 Opponents[ Random.Range(0,2)].SetActive(true);
 Player[Random.Range(0,1)].SetActive(true);
 
-Renderer myParticleObj = GameObject.FindWithTag("bikebody").GetComponent<Renderer>();
+Renderer bodyRenderer = GameObject.FindWithTag("bikebody").GetComponent<Renderer>();
 
-Renderer myParticleObj1 = GameObject.FindWithTag("steer").GetComponent<Renderer>();
+Renderer steerRenderer = GameObject.FindWithTag("steer").GetComponent<Renderer>();
 
-myParticleObj.materials[0].mainTexture = txt1[Random.Range(0,4)];
+bodyRenderer.materials[0].mainTexture = txt1[Random.Range(0,4)];
 
 Character[Random.Range(0,4)].SetActive(true);
 
